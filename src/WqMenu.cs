@@ -155,6 +155,7 @@ public class WqMenu : MonoBehaviour
 		if(debugRaycast)
 		{
 			Game.Character.CharacterController.PlayerManager.Instance.Player.publicOnPlayerDie (false);
+			return;
 		}
 
 		// Without reward ads enabled, the death goes through unrevived.

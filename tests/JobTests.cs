@@ -125,6 +125,10 @@ public class JobTests
         wq.onRewardFailed();
         Assert.True(player.IsDead);
         Assert.False(Shown);
+        WqMenu.mRayDebug = true;
+        wq.showDialogRevive();
+        Assert.False(Shown);
+        WqMenu.mRayDebug = false;
         player.IsDead = false;
         WqMenu.ads_ctr = 1;
         wq.showDialogRevive();
