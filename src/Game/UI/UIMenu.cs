@@ -33,8 +33,7 @@ namespace Game.UI
             Debug.LogError("UIMenu - CloseApplication - base.name = " + base.name);
             // Exit is handed to the Android plugin's static onGameExit method; AndroidJavaClass
             // works only in an Android player.
-            var sd = new AndroidJavaClass("com.google.stick.StickUtil");
-            sd.CallStatic("onGameExit");
+            new AndroidJavaClass("com.google.stick.StickUtil").CallStatic("onGameExit");
         }
         public void LocalCloseApp()
         {
