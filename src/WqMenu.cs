@@ -142,8 +142,8 @@ public class WqMenu : MonoBehaviour
 	public void DrawTranslator ()
 	{
 		// The image load starts when the type loads, and the button waits for it to finish.
-		if ((BgwqWww.isDone) && showLibao) {
-			GUI.color = new Color (1f, 1f, 1f, 1f);
+		if (BgwqWww.isDone && showLibao) {
+			GUI.color = Color.white;
 			if (GUI.Button (new Rect (Screen.width - 400, 180, 200, 200), "奖励", Bg3DMsy)) {
 				Debug.LogError ("WqMenu - DrawTranslator - clicked - basename = " + name);
 			}
